@@ -17,7 +17,8 @@ public class BackgroundMove : MonoBehaviour
     private void Update()
     {
         var distance = transform.position.x - previousX;
-        var velocity = transform.position + Vector3.left * distance;
+        var velocity = Vector3.left * distance;
         background.MovePosition(velocity + Target.position + Offset);
+        previousX = transform.position.x;
     }
 }

@@ -164,6 +164,8 @@ public class JobTests
         Run("move Car 10 0", "move Car 25 0");
         Assert.Equal("(25, 0, -10)", Position("Main Camera"));
         Assert.Equal("(25, 0, 0)", Position("Background"));
+        Run("move Car 30 5", "move Car 40 5");
+        Assert.Equal("(40, 5, 0)", Position("Background"));
     }
 
     [Fact]
